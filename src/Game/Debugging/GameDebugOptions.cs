@@ -1,7 +1,5 @@
 using Lanravex.Debugging;
-using Lanravex.UI.Transitions;
 using Game.Persistence;
-using Game.UI.Config;
 using Game.UI.Rate;
 using Game.UI.Sale;
 using Game.UI.SkipLevel;

@@ -182,7 +182,7 @@ namespace Game.Levels
             Slot destinationSlot = moveSequence.GetDestinationSlot();
             bool doesRemoveGoal = destinationSlot.HasGoal();
 
-            UndoCommand undoCommand = new MoveCommand(
+            MoveCommand undoCommand = new MoveCommand(
                 charactersParent, character, originSlot, destinationSlot, originDirection, doesRemoveGoal
             );
             // During the hint tutorial moves are not pushed, so they cannot be undone.

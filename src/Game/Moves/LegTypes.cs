@@ -10,7 +10,7 @@ namespace Game.Moves {
                 || legType == LegType.JUMP_TO_FALL || legType == LegType.BOUNCE_TO_FALL;
         }
 
-        public static bool IsBounce(LegType legType) {
+        public static bool IsBounce(this LegType legType) {
             return legType == LegType.BOUNCE_TO_GROUND || legType == LegType.BOUNCE_TO_BOUNCE
                 || legType == LegType.BOUNCE_TO_FALL;
         }
