@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Lanravex.Externals
 {
-    public static class FacebookAndroid
+    public class FacebookAndroid : SocialMedia
     {
         private const string FACEBOOK_ANDROID_APP = "com.facebook.katana";
 
@@ -17,7 +17,7 @@ namespace Lanravex.Externals
         private static Callback successCallback;
         private static State state = State.IDLE;
 
-        public static void Open(Callback successCallback)
+        public void Open(Callback successCallback)
         {
             FacebookAndroid.successCallback = successCallback;
 
@@ -56,7 +56,7 @@ namespace Lanravex.Externals
         /// Must be forwarded from a MonoBehaviour's OnApplicationPause. Returning to the app after
         /// Open counts as success, whether or not the page actually loaded.
         /// </summary>
-        public static void OnApplicationPause(bool paused)
+        public void OnApplicationPause(bool paused)
         {
             if (!paused && state == State.CLICKED)
             {
@@ -65,5 +65,7 @@ namespace Lanravex.Externals
                 state = State.IDLE;
             }
         }
+
+        public void Update(float time) { }
     }
 }
