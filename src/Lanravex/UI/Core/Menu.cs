@@ -1,4 +1,5 @@
 using UnityEngine;
+using Lanravex.UI.State;
 using UnityEngine.UI;
 
 namespace Lanravex.UI.Core {
@@ -30,11 +31,13 @@ namespace Lanravex.UI.Core {
         }
 
         /// <summary>
-        /// Sets interactable on every Button under this menu.
+        /// Sets interactable on every Button under this menu; enabling gives a DisableableButton
+        /// back its own state.
         /// </summary>
         public void SetAllButtonsEnabled(bool enabled) {
             foreach (Button button in GetComponentsInChildren<Button>()) {
-                button.interactable = enabled;
+                DisableableButton disableable = button.GetComponent<DisableableButton>();
+                button.interactable = enabled && (disableable == null || disableable.isEnabled);
             }
         }
 

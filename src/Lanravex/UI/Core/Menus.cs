@@ -8,6 +8,7 @@ namespace Lanravex.UI.Core {
     /// Shows one menu of all at a time, switching instantly; Start shows initialMenu. Hidden menus
     /// stay active, scaled to zero, so they can be refreshed before they are shown. The history
     /// holds the menus that led to the current one, without repeats: going to one goes back to it.
+    /// A menu's buttons are enabled when it has come in.
     /// </summary>
     public class Menus : MonoBehaviour {
 
@@ -56,6 +57,7 @@ namespace Lanravex.UI.Core {
             menu.TransitionInStarting();
             if (old != null && old != menu) SetShown(old, false);
             current = menu;
+            menu.SetAllButtonsEnabled(true);
             menu.TransitionInDone();
             if (old != null) old.TransitionOutDone();
             if (callback != null) callback();

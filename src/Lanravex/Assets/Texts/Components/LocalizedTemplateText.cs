@@ -15,9 +15,19 @@ namespace Lanravex.Assets.Texts.Components {
 
         private int value;
         private bool populated;
+        private int renderedLanguage = -1;
 
         private void OnEnable() {
             Render();
+        }
+
+        /// <summary>
+        /// Follows a language change made elsewhere, such as the debug language keys.
+        /// </summary>
+        private void Update() {
+            if (renderedLanguage != LanguageCache.GetLanguageIndex()) {
+                Render();
+            }
         }
 
         public void Populate(int value) {
@@ -30,6 +40,7 @@ namespace Lanravex.Assets.Texts.Components {
         /// Does nothing until populated.
         /// </summary>
         public void Render() {
+            renderedLanguage = LanguageCache.GetLanguageIndex();
             if (populated) {
                 GetComponent<Text>().text = string.Format(templates[LanguageCache.GetLanguageIndex()], value);
             }

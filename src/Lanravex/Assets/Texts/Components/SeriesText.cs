@@ -18,9 +18,19 @@ namespace Lanravex.Assets.Texts.Components {
 
         private int index;
         private int step = 1;
+        private int renderedLanguage = -1;
 
         private void OnEnable() {
             Render();
+        }
+
+        /// <summary>
+        /// Follows a language change made elsewhere, such as the debug language keys.
+        /// </summary>
+        private void Update() {
+            if (renderedLanguage != LanguageCache.GetLanguageIndex()) {
+                Render();
+            }
         }
 
         public void Next() {
@@ -40,6 +50,7 @@ namespace Lanravex.Assets.Texts.Components {
         }
 
         public void Render() {
+            renderedLanguage = LanguageCache.GetLanguageIndex();
             GetComponent<Text>().text = series[index].texts[LanguageCache.GetLanguageIndex()];
         }
 
