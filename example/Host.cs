@@ -1,0 +1,162 @@
+// The console host's driver: starts the game, steps frames, feeds taps, swipes and keys, prints the screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Game.Guidance;
+using Game.Levels;
+using Game.Slots;
+using Game.Startup;
+using Game.UI.Game;
+using Game.UI.Main;
+using Lanravex.Data.Spatial;
+using Lanravex.Levels.Selector;
+using Lanravex.UI.State;
+using Lanravex.Utilities.Core;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// Drives the game the way a player would and prints what the screen shows.
+/// </summary>
+public class Host
+{
+    public const float FRAME = 1 / 30f;
+    const string LETTERS = "SPGLBE";
+
+    public readonly GameScene scene = GameScene.Build();
+
+    // Long waits take bigger frames, so an hour passes quickly.
+    public void Step(float seconds)
+    {
+        float frame = Math.Max(FRAME, seconds / 1000);
+        for (float t = 0; t < seconds - 1e-4f; t += frame) EngineLoop.Step(frame);
+    }
+
+    // Level buttons are named after their level: L1, L2, ...
+    public string Name(Button button) =>
+        button.GetComponent<LevelButton>() is LevelButton level ? "L" + level.GetLevelId().levelNo : button.name;
+
+    public void Tap(string name)
+    {
+        var button = scene.root.GetComponentsInChildren<Button>().FirstOrDefault(b => Visible(b) && Name(b).Equals(name, StringComparison.OrdinalIgnoreCase));
+        if (button == null) Console.WriteLine("no such button");
+        else if (button.interactable) button.onClick.Invoke();
+    }
+
+    // A swipe reaches the input plane only when no menu but the game menu covers the board.
+    public void Swipe(int x, int z, Direction direction)
+    {
+        if (scene.menus.all.Any(m => m.gameObject.activeInHierarchy && Visible(m) && m is not GameMenu))
+        {
+            Console.WriteLine("a menu covers the board");
+            return;
+        }
+        var from = new Vector3(x, 0, z);
+        var to = from + new Vector3(direction.x, 0, direction.z);
+        PointerEventData At(Vector3 position) => new PointerEventData
+        {
+            pointerCurrentRaycast = new RaycastResult { gameObject = scene.inputPlane.gameObject, worldPosition = position }
+        };
+        scene.inputPlane.OnPointerDown(At(from));
+        EngineLoop.Step(FRAME);
+        scene.inputPlane.OnDrag(At(to));
+        EngineLoop.Step(FRAME);
+        scene.inputPlane.OnPointerUp(At(to));
+    }
+
+    // The level editor's tools: open a level file from disk (standardized), or clear the board.
+    public void Edit(string path)
+    {
+        if (path == "clear")
+        {
+            Game.Debugging.Edit.LevelStarter().ClearFromEditor();
+            return;
+        }
+        var level = LevelReader.ReadFromFileSystem(path);
+        level = LevelBlueprint.Standardized(level.platforms, level.walls, level.characters, level.metadata);
+        Game.Debugging.Edit.LevelStarter().OpenLevel(level, Game.Debugging.Edit.Theme());
+    }
+
+    // Keys held together for one frame.
+    public void Press(KeyCode[] keys)
+    {
+        foreach (var key in keys) EngineLoop.PressKey(key);
+        EngineLoop.Step(FRAME);
+        foreach (var key in keys) EngineLoop.ReleaseKey(key);
+    }
+
+    // Scaled to zero is hidden.
+    public bool Visible(Component c) => c.transform.lossyScale.x != 0;
+
+    // [Name: label] for an interactable button, (Name: label) for one that is not.
+    public string Describe(Button button)
+    {
+        var name = Name(button);
+        var label = string.Join(" ", button.GetComponentsInChildren<Text>().Where(t => Visible(t) && t.text != "").Select(t => t.text));
+        if (button.GetComponent<LevelButton>() is LevelButton level)
+        {
+            var current = scene.root.GetComponentInChildren<GameLevelButtonCustomizer>(true).currentEdgeColor;
+            label = level.GetState().ToString().ToLower() + (level.decoration.enabled && level.decoration.color.Equals(current) ? " current" : "");
+        }
+        else if (label == name) label = "";
+        if (button.GetComponent<ColorEnabledIndicator>() is ColorEnabledIndicator indicator)
+            label += button.GetComponent<Graphic>().color.Equals(indicator.enabledColor) ? " on" : " off";
+        if (button.GetComponent<LanguageButton>() is LanguageButton language && button.colors.normalColor.Equals(language.selectedColor))
+            label += " *";
+        var text = label == "" ? name : name + ": " + label.Trim();
+        return button.interactable ? "[" + text + "]" : "(" + text + ")";
+    }
+
+    public void Print()
+    {
+        foreach (var menu in scene.menus.all.Where(m => m.gameObject.activeInHierarchy && Visible(m)))
+        {
+            var texts = menu.GetComponentsInChildren<Text>()
+                .Where(t => Visible(t) && t.text != "" && t.GetComponentInParent<Button>() == null && t.GetComponent<MovesLeft>() == null);
+            var buttons = menu.GetComponentsInChildren<Button>().Where(Visible);
+            Console.WriteLine("== " + menu.name + " ==  " + string.Join("  ", texts.Select(t => "\"" + t.text + "\"")));
+            Console.WriteLine("   " + string.Join(" ", buttons.Select(Describe)));
+        }
+        Console.WriteLine("   coins " + scene.coinInventory.amountText.text + "   moves left " + scene.movesLeft.GetMovesLeft());
+        PrintBoard();
+    }
+
+    // Top row = highest z; walls between cells as | and -.
+    public void PrintBoard()
+    {
+        var slots = scene.slotsParent.GetComponentsInChildren<Slot>().ToDictionary(s => (s.x, s.z));
+        var platforms = slots.Values.Where(s => s.HasPlatform()).ToList();
+        if (platforms.Count == 0) return;
+        int maxX = platforms.Max(s => s.x), maxZ = platforms.Max(s => s.z);
+        string Walls(int z, Direction side) => "   " + string.Concat(Enumerable.Range(1, maxX).Select(x => slots[(x, z)].HasWallInDirection(side) ? " -" : "  "));
+        void Line(string text)
+        {
+            if (text.Trim() != "") Console.WriteLine(text.TrimEnd());
+        }
+        for (int z = maxZ; z >= 1; z--)
+        {
+            Line(Walls(z, Direction.NORTH));
+            var row = z.ToString().PadLeft(2) + (slots[(1, z)].HasWallInDirection(Direction.WEST) ? " |" : "  ");
+            for (int x = 1; x <= maxX; x++)
+            {
+                var slot = slots[(x, z)];
+                char cell = slot.HasCharacter() ? LETTERS[(int) slot.GetCharacter().type] : slot.HasGoal() ? 'o' : slot.HasPlatform() ? '.' : ' ';
+                row += cell + (slot.HasWallInDirection(Direction.EAST) ? "|" : " ");
+            }
+            Console.WriteLine(row.TrimEnd());
+        }
+        Line(Walls(1, Direction.SOUTH));
+        Console.WriteLine("    " + string.Join(" ", Enumerable.Range(1, maxX)));
+        foreach (var pointer in scene.slotsParent.transform.parent.GetComponentsInChildren<Pointer>().Where(Visible))
+        {
+            Vector3 from = Field(pointer, "fromPosition"), to = Field(pointer, "toPosition");
+            Console.WriteLine("   " + pointer.name.ToLower() + ": " + from.x + "," + from.z + " " + Direction.Of((int) (to.x - from.x), (int) (to.z - from.z)).name);
+        }
+    }
+
+    // The path a pointer sweeps along, as drawn on the screen.
+    public Vector3 Field(Pointer pointer, string name) =>
+        (Vector3) typeof(Pointer).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(pointer);
+}
