@@ -45,10 +45,11 @@ public class Host
         else if (button.interactable) button.onClick.Invoke();
     }
 
-    // A swipe reaches the input plane only when no menu but the game menu covers the board.
+    // A swipe reaches the input plane only when no menu but the game menu, and no hint-tutorial veil, covers the board.
     public void Swipe(int x, int z, Direction direction)
     {
-        if (scene.menus.all.Any(m => m.gameObject.activeInHierarchy && Visible(m) && m is not GameMenu))
+        if (scene.menus.all.Any(m => m.gameObject.activeInHierarchy && Visible(m) && m is not GameMenu)
+            || scene.menus.Get<GameMenu>().hintTutorial.InForeground())
         {
             Console.WriteLine("a menu covers the board");
             return;

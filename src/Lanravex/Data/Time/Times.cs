@@ -1,14 +1,12 @@
-using System;
-
 namespace Lanravex.Data.Time {
 
     /// <summary>
-    /// Wall-clock time in milliseconds since the Unix epoch.
+    /// Real time in milliseconds since the app started.
     /// </summary>
     public static class Times {
 
         public static long Now() {
-            return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            return (long) (UnityEngine.Time.realtimeSinceStartup * 1000);
         }
 
         /// <summary>
