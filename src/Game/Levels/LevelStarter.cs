@@ -155,6 +155,7 @@ namespace Game.Levels {
             // Locked levels are ignored silently; currentLevel and the board stay unchanged.
             if (progress.IsLevelUnlocked(newLevelId)) {
                 currentLevel.ChangeTo(newLevelId);
+                currentLevel.Persist();
                 SetBackgroundForCurrentLevel();
                 StartCurrentLevel(true);
             }
