@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: Camera, AudioSource, Animator, ParticleSystem, renderers and the assets
-// (AudioClip, Material, Mesh, Sprite, TextAsset).
+// (AudioClip, Material, Mesh, TextAsset).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,10 +7,6 @@ using System.Linq;
 namespace UnityEngine {
 
     public class Camera : Behaviour {
-        public bool orthographic;
-        public float orthographicSize = 5, fieldOfView = 60;
-        public float aspect => (float) Screen.width / Screen.height;
-
         /// <summary>The first enabled camera of an active object tagged "MainCamera".</summary>
         public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
     }
@@ -19,7 +15,7 @@ namespace UnityEngine {
     public class AudioSource : Behaviour {
         public AudioClip clip;
         public bool mute, loop;
-        public float volume = 1;
+
         public bool isPlaying { get; private set; }
 
         public void Play() {
@@ -37,22 +33,16 @@ namespace UnityEngine {
     public class Animator : Behaviour {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly HashSet<string> triggers = new HashSet<string>();
+        string currentState;
 
-        public string currentState { get; private set; }
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.GetValueOrDefault(name);
         public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
-        public bool IsTriggerSet(string name) => triggers.Contains(name);
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => currentState = stateName;
     }
 
     public class ParticleSystem : Component {
         [SerializeField] float rateOverDistance;
-        public bool isPlaying { get; private set; } = true;
         public EmissionModule emission => new EmissionModule(this);
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
 
         public struct EmissionModule {
             readonly ParticleSystem system;
@@ -62,8 +52,7 @@ namespace UnityEngine {
 
         public struct MinMaxCurve {
             public float constant;
-            public MinMaxCurve(float constant) { this.constant = constant; }
-            public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
+            public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve { constant = constant };
         }
     }
 
@@ -78,7 +67,6 @@ namespace UnityEngine {
     public class TrailRenderer : Renderer {
         internal readonly List<Vector3> points = new List<Vector3>();
         public bool emitting = true;
-        public int positionCount => points.Count;
         public void Clear() => points.Clear();
     }
 
@@ -93,8 +81,6 @@ namespace UnityEngine {
     public class AudioClip : Object { }
 
     public class Material : Object { }
-
-    public class Sprite : Object { }
 
     public class TextAsset : Object {
         public TextAsset(string text) { this.text = text; }

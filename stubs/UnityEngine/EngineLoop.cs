@@ -43,8 +43,6 @@ namespace UnityEngine {
             Time.Reset();
             Input.Clear();
             PlayerPrefs.Reload();
-            Screen.width = 1080;
-            Screen.height = 1920;
         }
 
         /// <summary>Awake (once) and OnEnable for a component on an object active in the hierarchy.</summary>

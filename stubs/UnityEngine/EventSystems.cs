@@ -1,17 +1,15 @@
 // Stands in for the Unity engine: the pointer event interfaces and data of the event system.
 namespace UnityEngine.EventSystems {
 
-    public interface IEventSystemHandler { }
-
-    public interface IPointerDownHandler : IEventSystemHandler {
+    public interface IPointerDownHandler {
         void OnPointerDown(PointerEventData eventData);
     }
 
-    public interface IDragHandler : IEventSystemHandler {
+    public interface IDragHandler {
         void OnDrag(PointerEventData eventData);
     }
 
-    public interface IPointerUpHandler : IEventSystemHandler {
+    public interface IPointerUpHandler {
         void OnPointerUp(PointerEventData eventData);
     }
 

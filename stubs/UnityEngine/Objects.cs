@@ -45,7 +45,6 @@ namespace UnityEngine {
         /// <summary>Objects and components of active GameObjects.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object => GameObject.all.Where(g => g.activeInHierarchy)
             .SelectMany(g => g.components.Prepend<Object>(g)).OfType<T>().ToArray();
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         /// <summary>Through the parameterless constructor of any access, else without a constructor call.</summary>
         internal static object New(Type t) => t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
@@ -58,7 +57,6 @@ namespace UnityEngine {
         internal bool active = true;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components) : this(name, new Transform()) {
             foreach (var t in components) AddComponent(t);
         }
@@ -78,7 +76,6 @@ namespace UnityEngine {
             EngineLoop.Changed(this, was);
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
         public static GameObject FindGameObjectWithTag(string tag) => all.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 
         public T AddComponent<T>() where T : Component => (T) AddComponent(typeof(T));
@@ -158,11 +155,9 @@ namespace UnityEngine {
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string tag) => gameObject.tag == tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
     }
 
     public class Behaviour : Component {
@@ -300,10 +295,6 @@ namespace UnityEngine {
 
 namespace UnityEngine.Serialization {
 
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : System.Attribute {
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-        public string oldName { get; }
-    }
+    public sealed class FormerlySerializedAsAttribute : System.Attribute { }
 
 }

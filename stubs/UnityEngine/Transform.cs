@@ -19,7 +19,6 @@ namespace UnityEngine {
         public Transform parent { get => parentTransform; set => SetParent(value); }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 position {
@@ -30,12 +29,10 @@ namespace UnityEngine {
             get => parentTransform is null ? localRotation : parentTransform.rotation * localRotation;
             set => localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 p) =>
             parentTransform?.TransformPoint(Local(p)) ?? Local(p);
@@ -78,7 +75,7 @@ namespace UnityEngine {
             new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
     }
 
-    /// <summary>A Transform whose anchoredPosition is its local x, y and whose rect is sizeDelta around the pivot.</summary>
+    /// <summary>A Transform whose anchoredPosition is its local x, y and whose rect is sizeDelta.</summary>
     public sealed class RectTransform : Transform {
         internal RectTransform() { }
 
@@ -87,7 +84,7 @@ namespace UnityEngine {
             get => localPosition;
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
-        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
+        public Rect rect => new Rect { width = sizeDelta.x, height = sizeDelta.y };
     }
 
 }

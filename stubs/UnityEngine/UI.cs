@@ -10,9 +10,7 @@ namespace UnityEngine.UI {
         public RectTransform rectTransform => (RectTransform) transform;
     }
 
-    public class Image : Graphic {
-        public Sprite sprite;
-    }
+    public class Image : Graphic { }
 
     public class Text : Graphic {
         [SerializeField] string m_Text = "";
@@ -22,13 +20,12 @@ namespace UnityEngine.UI {
     }
 
     public struct ColorBlock {
-        public Color normalColor, highlightedColor, pressedColor, selectedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
+        public Color normalColor, highlightedColor, pressedColor, disabledColor;
+        public float colorMultiplier;
 
         public static ColorBlock defaultColorBlock => new ColorBlock {
             normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f), pressedColor = new Color(0.78f, 0.78f, 0.78f),
-            selectedColor = new Color(0.96f, 0.96f, 0.96f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f),
-            colorMultiplier = 1, fadeDuration = 0.1f
+            disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f), colorMultiplier = 1
         };
     }
 
