@@ -1,7 +1,5 @@
-// The console host's driver: starts the game, steps frames, feeds taps, swipes and keys, prints the screen.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Game.Guidance;
 using Game.Levels;
@@ -11,6 +9,7 @@ using Game.UI.Game;
 using Game.UI.Main;
 using Lanravex.Data.Spatial;
 using Lanravex.Levels.Selector;
+using Lanravex.UI.Core;
 using Lanravex.UI.State;
 using Lanravex.Utilities.Core;
 using UnityEngine;
@@ -22,8 +21,8 @@ using UnityEngine.UI;
 /// </summary>
 public class Host
 {
-    public const float FRAME = 1 / 30f;
-    const string LETTERS = "SPGLBE";
+    const float FRAME = 1 / 30f;
+    public const string LETTERS = "SPGLBE";
 
     public readonly GameScene scene = GameScene.Build();
 
@@ -35,7 +34,7 @@ public class Host
     }
 
     // Level buttons are named after their level: L1, L2, ...
-    public string Name(Button button) =>
+    string Name(Button button) =>
         button.GetComponent<LevelButton>() is LevelButton level ? "L" + level.GetLevelId().levelNo : button.name;
 
     public void Tap(string name)
@@ -48,8 +47,7 @@ public class Host
     // A swipe reaches the input plane only when no menu but the game menu, and no hint-tutorial veil, covers the board.
     public void Swipe(int x, int z, Direction direction)
     {
-        if (scene.menus.all.Any(m => m.gameObject.activeInHierarchy && Visible(m) && m is not GameMenu)
-            || scene.menus.Get<GameMenu>().hintTutorial.InForeground())
+        if (Shown().Any(m => m is not GameMenu) || scene.menus.Get<GameMenu>().hintTutorial.InForeground())
         {
             Console.WriteLine("a menu covers the board");
             return;
@@ -89,10 +87,28 @@ public class Host
     }
 
     // Scaled to zero is hidden.
-    public bool Visible(Component c) => c.transform.lossyScale.x != 0;
+    bool Visible(Component c) => c.transform.lossyScale.x != 0;
+
+    // The menus on the screen.
+    public IEnumerable<Menu> Shown() => scene.menus.all.Where(m => m.gameObject.activeInHierarchy && Visible(m));
+
+    public Dictionary<(int, int), Slot> Slots() => scene.slotsParent.GetComponentsInChildren<Slot>().ToDictionary(s => (s.x, s.z));
+
+    // A board cell: character letter, o goal, . platform, blank.
+    public char Cell(Slot slot) => slot.HasCharacter() ? LETTERS[(int) slot.GetCharacter().type] : slot.HasGoal() ? 'o' : slot.HasPlatform() ? '.' : ' ';
+
+    // The visible pointers and the moves they sweep along, as "hint pointer: 1,2 east".
+    public IEnumerable<string> Pointers() => scene.slotsParent.transform.parent.GetComponentsInChildren<Pointer>().Where(Visible).Select(p =>
+    {
+        Vector3 from = Field(p, "fromPosition"), to = Field(p, "toPosition");
+        return p.name.ToLower() + ": " + from.x + "," + from.z + " " + Direction.Of((int) (to.x - from.x), (int) (to.z - from.z)).name;
+    });
+
+    static Vector3 Field(Pointer pointer, string name) =>
+        (Vector3) typeof(Pointer).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(pointer);
 
     // [Name: label] for an interactable button, (Name: label) for one that is not.
-    public string Describe(Button button)
+    string Describe(Button button)
     {
         var name = Name(button);
         var label = string.Join(" ", button.GetComponentsInChildren<Text>().Where(t => Visible(t) && t.text != "").Select(t => t.text));
@@ -112,7 +128,7 @@ public class Host
 
     public void Print()
     {
-        foreach (var menu in scene.menus.all.Where(m => m.gameObject.activeInHierarchy && Visible(m)))
+        foreach (var menu in Shown())
         {
             var texts = menu.GetComponentsInChildren<Text>()
                 .Where(t => Visible(t) && t.text != "" && t.GetComponentInParent<Button>() == null && t.GetComponent<MovesLeft>() == null);
@@ -125,9 +141,9 @@ public class Host
     }
 
     // Top row = highest z; walls between cells as | and -.
-    public void PrintBoard()
+    void PrintBoard()
     {
-        var slots = scene.slotsParent.GetComponentsInChildren<Slot>().ToDictionary(s => (s.x, s.z));
+        var slots = Slots();
         var platforms = slots.Values.Where(s => s.HasPlatform()).ToList();
         if (platforms.Count == 0) return;
         int maxX = platforms.Max(s => s.x), maxZ = platforms.Max(s => s.z);
@@ -142,22 +158,12 @@ public class Host
             var row = z.ToString().PadLeft(2) + (slots[(1, z)].HasWallInDirection(Direction.WEST) ? " |" : "  ");
             for (int x = 1; x <= maxX; x++)
             {
-                var slot = slots[(x, z)];
-                char cell = slot.HasCharacter() ? LETTERS[(int) slot.GetCharacter().type] : slot.HasGoal() ? 'o' : slot.HasPlatform() ? '.' : ' ';
-                row += cell + (slot.HasWallInDirection(Direction.EAST) ? "|" : " ");
+                row += Cell(slots[(x, z)]) + (slots[(x, z)].HasWallInDirection(Direction.EAST) ? "|" : " ");
             }
             Console.WriteLine(row.TrimEnd());
         }
         Line(Walls(1, Direction.SOUTH));
         Console.WriteLine("    " + string.Join(" ", Enumerable.Range(1, maxX)));
-        foreach (var pointer in scene.slotsParent.transform.parent.GetComponentsInChildren<Pointer>().Where(Visible))
-        {
-            Vector3 from = Field(pointer, "fromPosition"), to = Field(pointer, "toPosition");
-            Console.WriteLine("   " + pointer.name.ToLower() + ": " + from.x + "," + from.z + " " + Direction.Of((int) (to.x - from.x), (int) (to.z - from.z)).name);
-        }
+        foreach (var pointer in Pointers()) Console.WriteLine("   " + pointer);
     }
-
-    // The path a pointer sweeps along, as drawn on the screen.
-    public Vector3 Field(Pointer pointer, string name) =>
-        (Vector3) typeof(Pointer).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(pointer);
 }

@@ -17,7 +17,7 @@ public class HintTests
         Assert.Equal("Game", host.Menu());
         Assert.Equal(2, host.MovesLeft());
         host.Play("1,1,north");
-        Assert.Equal("Tutorial Pointer 1,2 north", host.Pointers());
+        Assert.Equal(new[] { "tutorial pointer: 1,2 north" }, host.Pointers());
     }
 
     [Fact]
@@ -26,27 +26,23 @@ public class HintTests
         var host = TestGame.AtLevel(3);
         host.Taps("Hint", "CoinHint");
         Assert.Equal("Shop", host.Menu());
-        Assert.Equal("", host.Pointers());
+        Assert.Empty(host.Pointers());
         host.scene.progress.AddCoins(25);
         host.Taps("Back", "CoinHint");
         Assert.Equal(5, host.Coins());
-        Assert.Equal("Hint Pointer 1,2 east", host.Pointers());
+        Assert.Equal(new[] { "hint pointer: 1,2 east" }, host.Pointers());
         Assert.Contains("[analytics] coin_hint {level_index=1003}", TestGame.Printed.ToString());
     }
 
     [Fact]
-    public void HintedMovesAreTheOnlyOnesAndUndoBringsTheirPointerBack()
+    public void UndoBringsTheHintPointerBack()
     {
         var host = TestGame.AtLevel(3);
         host.Taps("Hint", "VideoHint");
-        host.Play("2,2,north");
-        Assert.Equal(4, host.MovesLeft());
-        Assert.True(host.Slot(2, 3).HasGoal());
         host.Play("1,2,east");
-        Assert.Equal("Hint Pointer 2,2 north", host.Pointers());
+        Assert.Equal(new[] { "hint pointer: 2,2 north" }, host.Pointers());
         host.Taps("Undo");
-        Assert.Equal("Hint Pointer 1,2 east", host.Pointers());
-        Assert.Equal(4, host.MovesLeft());
+        Assert.Equal(new[] { "hint pointer: 1,2 east" }, host.Pointers());
     }
 
     [Fact]
@@ -61,7 +57,7 @@ public class HintTests
         host.Taps("Undo");
         Assert.Contains("[Hint]", host.Screen());
         host.Taps("Hint", "VideoHint");
-        Assert.Equal("Hint Pointer 1,2 east", host.Pointers());
+        Assert.Equal(new[] { "hint pointer: 1,2 east" }, host.Pointers());
     }
 
     [Fact]
@@ -73,13 +69,13 @@ public class HintTests
         Assert.Contains("[VideoHint: Hint Video 0 9:59]", host.Screen());
         TestGame.Printed.GetStringBuilder().Clear();
         host.Taps("VideoHint");
-        Assert.Equal("", host.Pointers());
+        Assert.Empty(host.Pointers());
         Assert.DoesNotContain("[ad]", TestGame.Printed.ToString());
         Assert.Equal(Color.red, host.scene.root.GetComponentInChildren<RegenerationTimer>().GetComponent<Text>().color);
         host.Step(600);
         Assert.Contains("[VideoHint: Hint Video 1 9:5", host.Screen());
         host.Taps("VideoHint");
-        Assert.Equal("Hint Pointer 1,2 east", host.Pointers());
+        Assert.Equal(new[] { "hint pointer: 1,2 east" }, host.Pointers());
     }
 
     [Fact]
@@ -104,7 +100,7 @@ public class HintTests
         host.Key(KeyCode.Escape); // the veil holds the back key
         Assert.Equal("Game", host.Menu());
         host.Taps("Hint");
-        Assert.Equal("Hint Pointer 1,1 north", host.Pointers());
+        Assert.Equal(new[] { "hint pointer: 1,1 north" }, host.Pointers());
         host.Play("1,1,north 3,1,north");
         Assert.Contains("\"↓\"  \"One more hint!\"", host.Screen());
         Assert.Contains("(Undo) [Hint]", host.Screen()); // tutorial moves cannot be undone

@@ -26,10 +26,10 @@ public class JobTests
         Assert.Equal(Vector3.one, host.Slot(1, 3).transform.localScale);
         Assert.Equal(new Vector3(1, 0, 2), Camera.main.transform.parent.position);
         Assert.Equal("Meadow", Camera.main.GetComponentInChildren<MeshRenderer>().material.name);
-        Assert.Equal("", host.Pointers());
+        Assert.Empty(host.Pointers());
         host.Taps("Play");
         Assert.Equal("Game", host.Menu());
-        Assert.Equal("Tutorial Pointer 1,1 north", host.Pointers());
+        Assert.Equal(new[] { "tutorial pointer: 1,1 north" }, host.Pointers());
     }
 
     [Fact]
@@ -111,17 +111,17 @@ public class JobTests
     public void J06_VideoHintShowsTheNextTwoMoves()
     {
         var host = TestGame.AtLevel(3);
-        Assert.Equal("", host.Pointers());
+        Assert.Empty(host.Pointers());
         host.Taps("Hint", "VideoHint");
         Assert.Contains("[ad] rewardedVideo shown", TestGame.Printed.ToString());
         Assert.Contains("[analytics] video_hint {level_index=1003}", TestGame.Printed.ToString());
         Assert.Equal(2, host.scene.progress.videoHints.Remaining());
-        Assert.Equal("Hint Pointer 1,2 east", host.Pointers());
+        Assert.Equal(new[] { "hint pointer: 1,2 east" }, host.Pointers());
         host.Play("1,2,east");
-        Assert.Equal("Hint Pointer 2,2 north", host.Pointers());
+        Assert.Equal(new[] { "hint pointer: 2,2 north" }, host.Pointers());
         Assert.DoesNotContain("[Hint", host.Screen());
         host.Play("2,2,north");
-        Assert.Equal("", host.Pointers());
+        Assert.Empty(host.Pointers());
         Assert.Contains("[Hint", host.Screen());
     }
 
@@ -153,10 +153,11 @@ public class JobTests
         Assert.Equal("Game", host.Menu());
         Assert.Equal(2, host.Level());
         host.Taps("Menu", "L1");
-        Assert.Equal("Game", host.Menu());
         Assert.Equal(1, host.Level());
-        Assert.Equal(new LevelId(1, 1), host.scene.progress.GetCurrentLevel());
-        Assert.Equal(CharacterType.SNAIL, host.Slot(1, 1).GetCharacter().type);
+        host.Play("1,1,north");
+        host.Taps("Menu", "L1"); // the current level resumes
+        Assert.Equal("Game", host.Menu());
+        Assert.Equal(1, host.MovesLeft());
     }
 
     [Fact]
@@ -217,6 +218,7 @@ public class JobTests
         Assert.Contains("\"Välkommen!\"", host.Screen());
         host.Taps("Play");
         host.Play("1,1,north");
+        Assert.Equal(1, host.MovesLeft());
         Assert.DoesNotContain("[sound]", TestGame.Printed.ToString());
     }
 

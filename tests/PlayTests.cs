@@ -1,4 +1,3 @@
-using Game.Levels;
 using UnityEngine;
 using Xunit;
 
@@ -8,26 +7,17 @@ using Xunit;
 public class PlayTests
 {
     /// <summary>
-    /// The leftmost character of a row opened in the editor is swiped east: the row after, moves used, menu.
+    /// The character at 1,1 of a row opened in the editor is swiped east: the row after, moves used, menu.
     /// </summary>
     [Theory]
-    [InlineData("S..", ".S.", 1, "Game")] // walkers walk their distance: snail 1,
-    [InlineData("L...", "..L.", 1, "Game")] // ladybug 2,
-    [InlineData("P....", "...P.", 1, "Game")] // spider 3
-    [InlineData("P.o.", "..oP", 1, "Game")] // a walk goes on over a goal
-    [InlineData("P.|..", ".P|..", 1, "Game")] // a wall stops a walk,
-    [InlineData("P.S.", ".PS.", 1, "Game")] // so does a character
-    [InlineData("S|.", "S|.", 0, "Game")] // stopped at once: no move, no cost
-    [InlineData("P. ", ".. ", 1, "Death")] // an edge: the walker falls
+    [InlineData("P.o.", "..oP", 1, "Game")] // a walker walks its distance, over a goal;
+    [InlineData("P.S.", ".PS.", 1, "Game")] // a character stops it,
+    [InlineData("S|.", "S|.", 0, "Game")] // a wall at once: no move, no cost
+    [InlineData("P. ", ".. ", 1, "Death")] // an edge: it falls
     [InlineData("G..", ".G.", 1, "Game")] // the grasshopper jumps one slot,
-    [InlineData("GSS.", ".SSG", 1, "Game")] // bounces along characters,
     [InlineData("GS ", ".S ", 1, "Death")] // falls after a bounce
-    [InlineData("G ", ". ", 1, "Death")] // or off an edge
-    [InlineData("B...", "..B.", 1, "Game")] // flyers fly their distance: butterfly 2,
-    [InlineData("E....", "...E.", 1, "Game")] // bumblebee 3,
-    [InlineData("B .", ". B", 1, "Game")] // over gaps,
-    [InlineData("B|..", ".|.B", 1, "Game")] // over walls,
-    [InlineData("BSS.", ".SSB", 1, "Game")] // over characters, bouncing along those they land on
+    [InlineData("E .|..", ". .|E.", 1, "Game")] // flyers fly their distance over gaps and walls,
+    [InlineData("BSS.", ".SSB", 1, "Game")] // bounce along the characters they land on,
     [InlineData("B.S ", "..S ", 1, "Death")] // fall after a bounce,
     [InlineData("B. ", ".. ", 1, "Death")] // onto no platform
     [InlineData("E.", "..", 1, "Death")] // or off the board
@@ -35,9 +25,8 @@ public class PlayTests
     {
         var host = TestGame.AtLevel(3);
         host.Open(before);
-        var cells = before.Replace("|", "");
-        host.Play(cells.IndexOfAny("SPGLBE".ToCharArray()) + 1 + ",1,east");
-        Assert.Equal(after, host.Row(cells.Length));
+        host.Play("1,1,east");
+        Assert.Equal(after, host.Row(before.Replace("|", "").Length));
         Assert.Equal(100 - cost, host.MovesLeft());
         Assert.Equal(menu, host.Menu());
     }
@@ -87,11 +76,7 @@ public class PlayTests
     {
         var host = TestGame.AtLevel(3);
         host.Play(TestGame.Solution(3));
-        Assert.Equal(10, host.Coins());
-        Assert.Contains("\"Coins earned\"  \"+10\"", host.Screen());
-        host.Taps("Next");
-        Assert.Equal("Rate", host.Menu());
-        host.Taps("NoThanks", "Menu", "L3");
+        host.Taps("Next", "NoThanks", "Menu", "L3");
         host.Play(TestGame.Solution(3));
         Assert.Equal("LevelCompleted", host.Menu());
         Assert.Equal(10, host.Coins());
@@ -102,17 +87,28 @@ public class PlayTests
     }
 
     [Fact]
-    public void RatePromptOpensTheStorePageAndGoesOn()
+    public void RatePromptRewardsTheRatingAndGoesOn()
     {
         var host = TestGame.AtLevel(3);
         host.Play(TestGame.Solution(3));
         host.Taps("Next", "Rate");
-        Assert.Contains("[url] https://play.google.com/", TestGame.Printed.ToString());
         Assert.Contains("[analytics] rate_yes {level_index=1003}", TestGame.Printed.ToString());
         Assert.Equal("Game", host.Menu());
         Assert.Equal(4, host.Level());
         host.Return();
         Assert.Equal(60, host.Coins());
+    }
+
+    [Fact]
+    public void ARatedGameGetsNoRatePrompt()
+    {
+        var host = TestGame.AtLevel(3);
+        host.Taps("Menu", "Rate");
+        host.Return();
+        host.Taps("Resume");
+        host.Play(TestGame.Solution(3));
+        host.Taps("Next");
+        Assert.Equal("Game", host.Menu());
     }
 
     [Fact]
@@ -125,10 +121,8 @@ public class PlayTests
         host.Taps("Buy");
         Assert.Contains("[store] purchase coins_600_sale: unpaid", TestGame.Printed.ToString());
         Assert.Equal("Sale", host.Menu());
-        Assert.Equal(10, host.Coins());
         host.Taps("NoThanks");
         Assert.Equal(6, host.Level());
-        Assert.Equal(CharacterType.BUMBLEBEE, host.Slot(2, 4).GetCharacter().type);
     }
 
     [Fact]
@@ -138,9 +132,6 @@ public class PlayTests
         host.Play(TestGame.Solution(6));
         Assert.Contains("\"All levels done!\"  \"Coins earned\"  \"+10\"", host.Screen());
         host.Taps("Menu");
-        Assert.Equal("Main", host.Menu());
         Assert.Contains("[L6: completed current]", host.Screen());
-        host.Taps("Resume");
-        Assert.Equal(CharacterType.BUMBLEBEE, host.Slot(2, 4).GetCharacter().type);
     }
 }

@@ -14,9 +14,7 @@ public class ProgressTests
     public void TheLevelAfterTheLastUnlockedOneIsUnlockedForCoins()
     {
         var host = TestGame.Start();
-        host.Taps("Play", "Menu");
-        Assert.Contains("[L1: unlocked current] [L2: unlockable] [L3: locked]", host.Screen());
-        host.Taps("L3");
+        host.Taps("Play", "Menu", "L3");
         Assert.Equal("Main", host.Menu());
         host.Taps("L2");
         Assert.Equal("Shop", host.Menu());

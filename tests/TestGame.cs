@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
-using Game.Guidance;
 using Game.Levels;
 using Game.Slots;
 using Lanravex.Data.Spatial;
@@ -17,8 +16,6 @@ using Xunit;
 /// </summary>
 static class TestGame
 {
-    const string LETTERS = "SPGLBE";
-
     /// <summary>What the stand-ins printed since the start.</summary>
     public static StringWriter Printed;
 
@@ -81,7 +78,7 @@ static class TestGame
         host.Step(.1f);
     }
 
-    public static string Menu(this Host host) => host.scene.menus.all.Single(m => host.Visible(m)).name;
+    public static string Menu(this Host host) => host.Shown().Single().name;
 
     /// <summary>What the host prints: menu, texts, buttons, coins, moves left, board and pointers.</summary>
     public static string Screen(this Host host)
@@ -100,16 +97,7 @@ static class TestGame
 
     public static int MovesLeft(this Host host) => host.scene.movesLeft.GetMovesLeft();
 
-    public static Slot Slot(this Host host, int x, int z) =>
-        host.scene.slotsParent.GetComponentsInChildren<Slot>().Single(s => s.x == x && s.z == z);
-
-    /// <summary>The visible pointers, as "Hint Pointer 1,2 east".</summary>
-    public static string Pointers(this Host host) => string.Join("; ", host.scene.slotsParent.transform.parent
-        .GetComponentsInChildren<Pointer>().Where(host.Visible).Select(p =>
-        {
-            Vector3 from = host.Field(p, "fromPosition"), to = host.Field(p, "toPosition");
-            return p.name + " " + from.x + "," + from.z + " " + Direction.Of((int) (to.x - from.x), (int) (to.z - from.z)).name;
-        }));
+    public static Slot Slot(this Host host, int x, int z) => host.Slots()[(x, z)];
 
     /// <summary>
     /// Opens with the editor tools a one-row board at z = 1 drawn as "P.|S o": '.' platform, 'o' goal,
@@ -131,7 +119,7 @@ static class TestGame
             }
             x++;
             if (c != ' ') platforms = platforms.Append(new { x, z = 1, goal = c == 'o' }).ToArray();
-            if (LETTERS.Contains(c)) characters = characters.Append(new { x, z = 1, type = LETTERS.IndexOf(c) }).ToArray();
+            if (Host.LETTERS.Contains(c)) characters = characters.Append(new { x, z = 1, type = Host.LETTERS.IndexOf(c) }).ToArray();
         }
         var path = Path.Combine(Folder, "level.json");
         File.WriteAllText(path, JsonSerializer.Serialize(new
@@ -143,10 +131,6 @@ static class TestGame
     }
 
     /// <summary>Row z = 1 of the board, drawn as for Open.</summary>
-    public static string Row(this Host host, int cells) => string.Concat(Enumerable.Range(1, cells).Select(x =>
-    {
-        var slot = host.Slot(x, 1);
-        var cell = slot.HasCharacter() ? LETTERS[(int) slot.GetCharacter().type] : slot.HasGoal() ? 'o' : slot.HasPlatform() ? '.' : ' ';
-        return cell + (slot.HasWallInDirection(Direction.EAST) ? "|" : "");
-    }));
+    public static string Row(this Host host, int cells) => string.Concat(Enumerable.Range(1, cells)
+        .Select(x => host.Cell(host.Slot(x, 1)) + (host.Slot(x, 1).HasWallInDirection(Direction.EAST) ? "|" : "")));
 }

@@ -210,7 +210,7 @@ namespace Game.Startup
             background.uCount = 3;
             background.vCount = 3;
             var themeSelector = Obj("ThemeSelector", root).AddComponent<ThemeSelector>();
-            themeSelector.defaultTheme = meadow;
+            themeSelector.defaultTheme = forest;
             themeSelector.packThemeConfigurations = new[]
             {
                 new PackThemeConfiguration

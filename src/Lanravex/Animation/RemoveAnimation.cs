@@ -17,7 +17,6 @@ namespace Lanravex.Animation {
         public void Remove() {
             timer = ProgressTimer.Instant(duration, Curve.SINE_OUT);
             startScale = transform.localScale;
-            enabled = true;
         }
 
         private void Update() {

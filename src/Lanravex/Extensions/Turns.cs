@@ -1,5 +1,8 @@
 namespace Lanravex.Extensions {
 
+    /// <summary>
+    /// Turns between y rotations.
+    /// </summary>
     public static class Turns {
 
         /// <summary>

@@ -2,6 +2,9 @@ using UnityEngine;
 
 namespace Lanravex.Extensions {
 
+    /// <summary>
+    /// Vector3 shorthands.
+    /// </summary>
     public static class V3 {
 
         public static Vector3 Uniform(float value) {

@@ -11,9 +11,9 @@ namespace Lanravex.Externals {
         public static readonly SocialMedia TWITTER = new BrowserSocialMedia("https://twitter.com/examplestudio");
         public static readonly SocialMedia INSTAGRAM = new BrowserSocialMedia("https://www.instagram.com/examplestudio");
 
-        public string rateUri = "https://play.google.com/store/apps/details?id=com.examplestudio.game";
-        public string websiteUri = "https://www.example.com";
-        public string privacyPolicyUri = "https://www.example.com/privacy";
+        private const string RATE_URI = "https://play.google.com/store/apps/details?id=com.examplestudio.game";
+        private const string WEBSITE_URI = "https://www.example.com";
+        private const string PRIVACY_POLICY_URI = "https://www.example.com/privacy";
 
         /// <summary>
         /// The page opened last; it is told when the player comes back.
@@ -21,7 +21,7 @@ namespace Lanravex.Externals {
         private SocialMedia opened;
 
         public void Rate(Callback callback) {
-            OpenSocialMedia(new BrowserSocialMedia(rateUri), callback);
+            OpenSocialMedia(new BrowserSocialMedia(RATE_URI), callback);
         }
 
         public void OpenSocialMedia(SocialMedia socialMedia, Callback callback) {
@@ -30,14 +30,14 @@ namespace Lanravex.Externals {
         }
 
         public void OpenWebsite() {
-            Application.OpenURL(websiteUri);
+            Application.OpenURL(WEBSITE_URI);
         }
 
         public void OpenPrivacyPolicy() {
-            Application.OpenURL(privacyPolicyUri);
+            Application.OpenURL(PRIVACY_POLICY_URI);
         }
 
-        void OnApplicationPause(bool paused) {
+        private void OnApplicationPause(bool paused) {
             opened?.OnApplicationPause(paused);
         }
     }

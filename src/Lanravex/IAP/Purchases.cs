@@ -18,7 +18,7 @@ namespace Lanravex.IAP {
             AppStore.Purchase(purchase.productId, paid => {
                 if (!paid) return;
                 HandleSuccessfullyPurchasedOrRestored(purchase);
-                callbacks.success?.Invoke();
+                callbacks.success();
             });
         }
 

@@ -10,8 +10,8 @@ namespace Lanravex.Items {
     /// </summary>
     public class RegeneratingItem : MonoBehaviour {
 
-        public int maximum = 3;
-        public float regenerationSeconds = 600;
+        [SerializeField] private int maximum = 3;
+        [SerializeField] private float regenerationSeconds = 600;
 
         private RegeneratingItemStatus status;
         private long startTicks;

@@ -4,15 +4,13 @@ using UnityEngine.UI;
 namespace Lanravex.Items {
 
     /// <summary>
-    /// Shows the time to the item's next charge as m:ss, empty when full; Highlight colours it
-    /// for highlightSeconds.
+    /// Shows the time to the item's next charge as m:ss, empty when full; Highlight colours it red
+    /// for a second.
     /// </summary>
     [RequireComponent(typeof(Text))]
     public class RegenerationTimer : MonoBehaviour {
 
         public RegeneratingItem item;
-        public Color highlightColor = Color.red;
-        public float highlightSeconds = 1;
 
         private Color normalColor;
         private float highlightLeft;
@@ -35,8 +33,8 @@ namespace Lanravex.Items {
         }
 
         public void Highlight() {
-            highlightLeft = highlightSeconds;
-            GetComponent<Text>().color = highlightColor;
+            highlightLeft = 1;
+            GetComponent<Text>().color = Color.red;
         }
 
     }

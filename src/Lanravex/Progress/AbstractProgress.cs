@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Lanravex.Progress {
 
     /// <summary>
-    /// The player's progress as the framework components (level selector, social media) see it.
+    /// The player's progress as the framework components (level selector, ads, social media) see it.
     /// </summary>
     public abstract class AbstractProgress : MonoBehaviour {
 

@@ -15,7 +15,7 @@ namespace Lanravex.Ads.Interstitials {
         /// <summary>
         /// Seconds that must pass since the last interstitial (or the start) before the next one.
         /// </summary>
-        public float interval = 180;
+        [SerializeField] private float interval = 180;
 
         private float lastShownTime;
 

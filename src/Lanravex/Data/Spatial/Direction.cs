@@ -74,10 +74,6 @@ namespace Lanravex.Data.Spatial {
             return Quaternion.Euler(0, yRotation, 0);
         }
 
-        public override string ToString() {
-            return name;
-        }
-
     }
 
 }

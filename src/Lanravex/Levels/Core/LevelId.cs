@@ -44,7 +44,7 @@ namespace Lanravex.Levels.Core {
         }
 
         public override int GetHashCode() {
-            return packNo * 1000 + levelNo;
+            return AnalyticsIndex();
         }
 
     }

@@ -1,7 +1,6 @@
 using Game.Coins;
 using Lanravex.Levels.Core;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Lanravex.Levels.Selector {
@@ -22,10 +21,8 @@ namespace Lanravex.Levels.Selector {
             this.levelId = levelId;
             this.state = state;
             Button button = GetComponent<Button>();
-            button.onClick.RemoveAllListeners();
             if (state == LevelState.UNLOCKABLE) {
                 CoinAction coinAction = GetComponent<CoinAction>();
-                coinAction.action = new UnityEvent();
                 coinAction.action.AddListener(() => callback.LevelUnlocked(levelId));
                 button.onClick.AddListener(coinAction.Trigger);
             } else if (state != LevelState.LOCKED) {

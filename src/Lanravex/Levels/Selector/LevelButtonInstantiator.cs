@@ -37,7 +37,7 @@ namespace Lanravex.Levels.Selector {
         private LevelState GetState(LevelId levelId) {
             if (progress.IsLevelCompleted(levelId)) return LevelState.COMPLETED;
             if (progress.IsLevelUnlocked(levelId)) return LevelState.UNLOCKED;
-            if (levelId.levelNo > 1 && progress.IsLevelUnlocked(levelId.Previous())) return LevelState.UNLOCKABLE;
+            if (progress.IsLevelUnlocked(levelId.Previous())) return LevelState.UNLOCKABLE;
             return LevelState.LOCKED;
         }
 

@@ -14,7 +14,6 @@ namespace Lanravex.Assets.Texts.Components {
         public string[] templates;
 
         private int value;
-        private bool populated;
         private int renderedLanguage = -1;
 
         private void OnEnable() {
@@ -22,7 +21,7 @@ namespace Lanravex.Assets.Texts.Components {
         }
 
         /// <summary>
-        /// Follows a language change made elsewhere, such as the debug language keys.
+        /// Follows a language change, such as one made with the debug language keys.
         /// </summary>
         private void Update() {
             if (renderedLanguage != LanguageCache.GetLanguageIndex()) {
@@ -32,18 +31,12 @@ namespace Lanravex.Assets.Texts.Components {
 
         public void Populate(int value) {
             this.value = value;
-            populated = true;
             Render();
         }
 
-        /// <summary>
-        /// Does nothing until populated.
-        /// </summary>
-        public void Render() {
+        private void Render() {
             renderedLanguage = LanguageCache.GetLanguageIndex();
-            if (populated) {
-                GetComponent<Text>().text = string.Format(templates[LanguageCache.GetLanguageIndex()], value);
-            }
+            GetComponent<Text>().text = string.Format(templates[renderedLanguage], value);
         }
 
     }

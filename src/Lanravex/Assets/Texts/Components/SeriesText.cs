@@ -25,7 +25,7 @@ namespace Lanravex.Assets.Texts.Components {
         }
 
         /// <summary>
-        /// Follows a language change made elsewhere, such as the debug language keys.
+        /// Follows a language change, such as one made with the debug language keys.
         /// </summary>
         private void Update() {
             if (renderedLanguage != LanguageCache.GetLanguageIndex()) {
@@ -49,9 +49,9 @@ namespace Lanravex.Assets.Texts.Components {
             Render();
         }
 
-        public void Render() {
+        private void Render() {
             renderedLanguage = LanguageCache.GetLanguageIndex();
-            GetComponent<Text>().text = series[index].texts[LanguageCache.GetLanguageIndex()];
+            GetComponent<Text>().text = series[index].texts[renderedLanguage];
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Lanravex.Assets.Texts.Components;
 using Lanravex.Constants;
 using Lanravex.Debugging;
 using Lanravex.Utilities.Core;
@@ -24,16 +23,10 @@ namespace Lanravex.Assets.Texts.Core {
         }
 
         /// <summary>
-        /// Saves the choice and re-renders the active texts; inactive ones render when enabled.
+        /// Saves the choice; the texts follow it on their next Update.
         /// </summary>
         public static void ChangeSelectedLanguage(Language language) {
             PlayerPrefs.SetString(PrefConstants.KEY_LANGUAGE, language.isoCode);
-            foreach (LocalizedTemplateText text in UnityEngine.Object.FindObjectsOfType<LocalizedTemplateText>()) {
-                text.Render();
-            }
-            foreach (SeriesText text in UnityEngine.Object.FindObjectsOfType<SeriesText>()) {
-                text.Render();
-            }
         }
 
         /// <summary>
