@@ -286,7 +286,11 @@ namespace Game.Startup
             tutorial.tutorialLevelId = new LevelId(1, 2);
             tutorial.menus = menus;
             tutorial.veil = Obj("Veil", tutorial.gameObject, typeof(Image));
-            Anim<ScaleAnimation>(tutorial.veil, Keys(0, 1), .3f, 1);
+            var fade = tutorial.veil.AddComponent<FadeAnimation>();
+            fade.color = new Color(0, 0, 0, .6f);
+            fade.curve = Keys(0, 1);
+            fade.duration = .3f;
+            fade.loops = 1;
             tutorial.arrow = Obj("Arrow", tutorial.gameObject, typeof(Image));
             Txt(tutorial.arrow, "Glyph", "↓");
             Pulse(tutorial.arrow);
