@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Game.Characters;
 using Game.Levels;
 using Lanravex.Data.Spatial;
@@ -52,7 +54,17 @@ public class JobTests
     {
         var host = TestGame.Start();
         host.Taps("Play");
-        host.Play("1,1,north 1,2,north");
+        host.Play("1,1,north");
+        host.Swipe(1, 2, Direction.NORTH);
+        var ys = new List<float>();
+        for (var i = 0; i < 150; i++)
+        {
+            host.Step(1 / 30f);
+            ys.Add(((RectTransform) host.scene.coinInventory.transform).anchoredPosition.y);
+        }
+        // The counter slides in, counts, and slides out from where it counted.
+        Assert.Contains(ys.SkipWhile(y => y < 881).SkipWhile(y => y > 881), y => y > 881 && y < 1099);
+        Assert.Equal(1100, ys.Last(), 1);
         Assert.Equal("LevelCompleted", host.Menu());
         Assert.Equal(10, host.Coins());
         Assert.Contains("\"Well done!\"  \"Coins earned\"  \"+10\"", host.Screen());
@@ -123,6 +135,8 @@ public class JobTests
         host.Play("2,2,north");
         Assert.Empty(host.Pointers());
         Assert.Contains("[Hint", host.Screen());
+        host.Play("3,2,east"); // on the solution without a hint: still offered
+        Assert.Contains("[Hint", host.Screen());
     }
 
     [Fact]
@@ -179,6 +193,12 @@ public class JobTests
     {
         var host = TestGame.Start();
         host.Taps("Play", "Menu", "Social");
+        Assert.Contains("[Facebook: Facebook +50]", host.Screen());
+        host.Taps("Social");
+        host.Tap("Social");
+        host.Step(.1f);
+        host.Tap("Shop"); // while the buttons come in; back, they are hidden at once and show again
+        host.Taps("Back", "Social");
         Assert.Contains("[Facebook: Facebook +50]", host.Screen());
         host.Taps("Facebook");
         Assert.Contains("[url] https://www.facebook.com/", TestGame.Printed.ToString());

@@ -142,12 +142,12 @@ namespace Game.Guidance
 
         public bool ShouldOfferHint()
         {
-            // A hint is offered only while on the solution, with moves left, and exactly when
-            // every tutorial or hint move has been used.
+            // A hint is offered only while on the solution, with moves left, and once every
+            // tutorial or hint move has been used.
             return solution != null
                    && !RogueMovePerformed()
                    && movesPerformed < solution.GetMoveCount()
-                   && movesPerformed == Math.Max(tutorialPointerCount, lastHintPointerNumber);
+                   && movesPerformed >= Math.Max(tutorialPointerCount, lastHintPointerNumber);
         }
 
         public bool ApprovesMove(Slot fromSlot, Lanravex.Data.Spatial.Direction direction)

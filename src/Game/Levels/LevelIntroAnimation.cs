@@ -75,11 +75,11 @@ namespace Game.Levels
         private float CalculateDelay(Transform transform, Span xzSpan)
         {
             // Example: span 2..10, delayMax 1, tile at x + z = 6 gives 1 * 4 / 8 = 0.5 plus
-            // jitter. A single-diagonal board has delta 0 and divides by zero.
+            // jitter. A single-diagonal board has delta 0: all its tiles start without the spread.
             float xzOffset = CalculateXz(transform) - xzSpan.from;
             float xzDelta = xzSpan.Delta();
             // Clamped at zero so a negative random jitter cannot yield a negative delay.
-            return Math.Max(0, delayMax * xzOffset / xzDelta + delayRandomness.Randomize());
+            return Math.Max(0, (xzDelta > 0 ? delayMax * xzOffset / xzDelta : 0) + delayRandomness.Randomize());
         }
 
         private void AddScaleAnimation(GameObject gameObject, float delay)

@@ -480,6 +480,7 @@ namespace Game.Startup
             customizer.unlockedEdgeColorMultiplier = Color.white;
             customizer.lockedBackgroundColor = Color.grey;
             customizer.lockedTextColor = new Color(.3f, .3f, .3f);
+            customizer.textColor = Color.white;
             customizer.unlockableBackgroundColor = new Color(1, .85f, .3f);
             customizer.currentEdgeColor = new Color(1, .6f, 0);
             customizer.pressedBackgroundColor = Color.black;

@@ -109,10 +109,10 @@ namespace Game.UI.Common
                     rectTransform.anchoredPosition.WithY(ySpan.from),
                     rectTransform.anchoredPosition
                 );
-                // The out step starts at ySpan.from, as the in step ends at the current position.
+                // The out step starts at the current position, where the in step ends.
                 outPositions = new StatePositions(
-                    rectTransform.anchoredPosition.WithY(ySpan.from),
-                    rectTransform.anchoredPosition.WithY(ySpan.to)
+                    rectTransform.anchoredPosition.WithY(ySpan.to),
+                    rectTransform.anchoredPosition
                 );
                 amountText.text = coins.ToString();
                 previousCoins = coins;

@@ -19,6 +19,7 @@ namespace Game.UI.Main {
         public Color unlockedEdgeColorMultiplier;
         public Color lockedBackgroundColor;
         public Color lockedTextColor;
+        public Color textColor;
         public Color unlockableBackgroundColor;
         public Color currentEdgeColor;
         public Color pressedBackgroundColor;
@@ -52,6 +53,7 @@ namespace Game.UI.Main {
 
             // Completed levels get an edge only when they are the current level.
             if (isCurrentLevel) SetEdgeColor(lb, currentEdgeColor);
+            else lb.decoration.enabled = false;
         }
 
         private void CustomizeUnlocked(LevelButton lb, Theme theme, bool isCurrentLevel) {
@@ -102,8 +104,12 @@ namespace Game.UI.Main {
             };
         }
 
+        /// <summary>
+        /// The text colour is restored too, as a reused button may have been dimmed as locked.
+        /// </summary>
         private void SetText(LevelButton lb) {
             lb.GetComponentInChildren<Text>().text = "" + lb.GetLevelId().levelNo;
+            lb.GetComponentInChildren<Text>().color = textColor;
         }
 
         private void SetEdgeColor(LevelButton lb, Color color) {

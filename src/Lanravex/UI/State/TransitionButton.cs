@@ -34,6 +34,7 @@ namespace Lanravex.UI.State {
             SetEnabled(visible);
             Transformations transformations = CreateTransformations();
             transformations.SetProgress(isEnabled ? 1 : 0);
+            this.transformations = null;
             state = State.NONE;
         }
 
