@@ -108,8 +108,9 @@ namespace Game.UI.Main {
         /// The text colour is restored too, as a reused button may have been dimmed as locked.
         /// </summary>
         private void SetText(LevelButton lb) {
-            lb.GetComponentInChildren<Text>().text = "" + lb.GetLevelId().levelNo;
-            lb.GetComponentInChildren<Text>().color = textColor;
+            var text = lb.GetComponentInChildren<Text>();
+            text.text = "" + lb.GetLevelId().levelNo;
+            text.color = textColor;
         }
 
         private void SetEdgeColor(LevelButton lb, Color color) {
