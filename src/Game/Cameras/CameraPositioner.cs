@@ -62,8 +62,7 @@ namespace Game.Cameras {
             float centerXPlusZ = (minXPlusZ + maxXPlusZ) / 2f;
 
             // Solves x-z = a and x+z = b, which gives x = (a+b)/2 and z = (b-a)/2.
-            float centerX = centerXMinusZ + centerXPlusZ;
-            float x = centerX / 2;
+            float x = (centerXMinusZ + centerXPlusZ) / 2;
             float z = centerXPlusZ - x;
 
             transform.position = new Vector3(x, 0, z);

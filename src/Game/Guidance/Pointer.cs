@@ -85,9 +85,9 @@ namespace Game.Guidance
 
             if (optionalParticles != null)
             {
-                var emsisson = optionalParticles.emission;
+                var emission = optionalParticles.emission;
 
-                emsisson.rateOverDistance = clearTrail ? 0 : emissionRate;
+                emission.rateOverDistance = clearTrail ? 0 : emissionRate;
             }
 
             if (clearTrail)
@@ -118,14 +118,14 @@ namespace Game.Guidance
             // at once, so the loop keeps its speed whatever the frame rate.
             if (animationTimer.IsDone())
             {
-                var spilllTime = animationTimer.GetSpillTime();
+                var spillTime = animationTimer.GetSpillTime();
                 animationTimer.Restart();
                 // The loop jumps back to fromPosition, so the trail is cleared this frame.
                 clearTrail = true;
 
                 // Recursion ends once the leftover time is shorter than one loop; a zero
                 // animationDuration would never end it.
-                DoAnimate(spilllTime);
+                DoAnimate(spillTime);
             }
         }
 

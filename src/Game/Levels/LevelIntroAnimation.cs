@@ -46,17 +46,17 @@ namespace Game.Levels
             }
         }
 
-        private static Span DetermineXzSpan(LevelPopulation pl, Slot[] platformSlots)
+        private static Span DetermineXzSpan(LevelPopulation population, Slot[] platformSlots)
         {
             // Min and Max throw on an empty sequence, so the level must have at least one
             // platform.
             float xzMin = platformSlots.Min(it => CalculateXz(it.transform));
             float xzMax = platformSlots.Max(it => CalculateXz(it.transform));
 
-            if (pl.walls.Count > 0)
+            if (population.walls.Count > 0)
             {
-                float wallXzMin = pl.walls.Min(it => CalculateXz(it.transform));
-                float wallXzMax = pl.walls.Max(it => CalculateXz(it.transform));
+                float wallXzMin = population.walls.Min(it => CalculateXz(it.transform));
+                float wallXzMax = population.walls.Max(it => CalculateXz(it.transform));
                 xzMin = Mathf.Min(xzMin, wallXzMin);
                 xzMax = Mathf.Max(xzMax, wallXzMax);
             }

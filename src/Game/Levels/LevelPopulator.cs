@@ -146,7 +146,7 @@ namespace Game.Levels
             return Quaternion.Euler(0, UnityEngine.Random.Range(0, 4) * 90, 0);
         }
 
-        private List<GameObject> CreateWalls(Slot[][] slot, LevelBlueprint levelBlueprint)
+        private List<GameObject> CreateWalls(Slot[][] slots, LevelBlueprint levelBlueprint)
         {
             var generatedWalls = new List<GameObject>();
 
@@ -168,8 +168,8 @@ namespace Game.Levels
                 Direction direction = Direction.Of(wall.x2 - wall.x1, wall.z2 - wall.z1);
                 // Both slots record the wall, each facing the other, so movement from either side
                 // sees it.
-                slot[wall.x1][wall.z1].SetWall(direction, wallGameObject);
-                slot[wall.x2][wall.z2].SetWall(direction.Inverse(), wallGameObject);
+                slots[wall.x1][wall.z1].SetWall(direction, wallGameObject);
+                slots[wall.x2][wall.z2].SetWall(direction.Inverse(), wallGameObject);
 
                 generatedWalls.Add(wallGameObject);
             }
@@ -177,9 +177,9 @@ namespace Game.Levels
             return generatedWalls;
         }
 
-        private void CreateCharacters(Slot[][] slot, LevelBlueprint level)
+        private void CreateCharacters(Slot[][] slots, LevelBlueprint levelBlueprint)
         {
-            foreach (CharacterBlueprint characterBlueprint in level.characters)
+            foreach (CharacterBlueprint characterBlueprint in levelBlueprint.characters)
             {
                 // The enum value indexes the prefab array, so its order must follow the type enum.
                 GameObject characterPrefab = characterPrefabsPerTypeOrdinal[(int) characterBlueprint.type];
@@ -192,7 +192,7 @@ namespace Game.Levels
                 RandomizeAnimationOffset(character);
                 RandomizeDirection(character);
 
-                slot[characterBlueprint.x][characterBlueprint.z].SetCharacter(character);
+                slots[characterBlueprint.x][characterBlueprint.z].SetCharacter(character);
             }
         }
 

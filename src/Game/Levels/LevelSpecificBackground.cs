@@ -24,17 +24,17 @@ namespace Game.Levels
             // Level numbers start at 1, so 1 is subtracted before wrapping over the uCount *
             // vCount background tiles.
             int levelNoOneBased = levelId.levelNo;
-            int withinPackNo = (levelNoOneBased - 1) % (uCount * vCount);
+            int tileIndex = (levelNoOneBased - 1) % (uCount * vCount);
 
             Mesh mesh = GetComponent<MeshFilter>().mesh;
             var uvs = new Vector2[originalUvs.Length];
 
             // The tile index walks across u first, then steps down in v; e.g. uCount 3, index 4
             // gives u 1/3 and v -1/vCount.
-            int vIndex = withinPackNo % uCount;
-            int uIndex = withinPackNo / uCount;
-            float uStart = (float) vIndex / uCount;
-            float vStart = (float) -uIndex / vCount;
+            int uIndex = tileIndex % uCount;
+            int vIndex = tileIndex / uCount;
+            float uStart = (float) uIndex / uCount;
+            float vStart = (float) -vIndex / vCount;
 
             for (var i = 0; i < uvs.Length; i++)
             {

@@ -28,8 +28,8 @@ namespace Game.Moves {
             return animation.Type();
         }
 
-        public void Apply(Character character, float time) {
-            timer.Update(time);
+        public void Apply(Character character, float deltaTime) {
+            timer.Update(deltaTime);
             animation.Apply(character, from, to, timer.GetProgress());
 
             // Falls shrink the character below y 0: scale is 1 - |y|/5, e.g. y -2.5 gives 0.5 and

@@ -137,9 +137,9 @@ namespace Game.Slots
         /// </summary>
         public bool IsNeighbor(Slot other)
         {
-            int x = other.x - this.x;
-            int z = other.z - this.z;
-            return Math.Abs(x) + Math.Abs(z) == 1;
+            int dx = other.x - x;
+            int dz = other.z - z;
+            return Math.Abs(dx) + Math.Abs(dz) == 1;
         }
 
         /// <summary>
@@ -151,9 +151,9 @@ namespace Game.Slots
             {
                 throw new SystemException("Not a neighbor: " + other);
             }
-            int x = other.x - this.x;
-            int z = other.z - this.z;
-            return Lanravex.Data.Spatial.Direction.Of(x, z);
+            int dx = other.x - x;
+            int dz = other.z - z;
+            return Lanravex.Data.Spatial.Direction.Of(dx, dz);
         }
 
         public Slot GetNeighborInDirection(Lanravex.Data.Spatial.Direction direction)

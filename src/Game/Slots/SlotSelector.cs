@@ -39,9 +39,9 @@ namespace Game.Slots
             Slot nearestCharacterSlot = GetNearestCharacterSlot(characterSlots, worldPosition);
             // Nearest is chosen by Euclidean distance, then confirmed on each axis; a touch at
             // (1.4, 0, 1.4) with threshold 0.5 is rejected for slot (1, 1).
-            float distanceToNearest = Mathf.Abs(worldPosition.x - nearestCharacterSlot.x);
+            float distanceToNearestX = Mathf.Abs(worldPosition.x - nearestCharacterSlot.x);
             float distanceToNearestZ = Mathf.Abs(worldPosition.z - nearestCharacterSlot.z);
-            bool withinXDistanceThreshold = distanceToNearest < distanceThreshold;
+            bool withinXDistanceThreshold = distanceToNearestX < distanceThreshold;
             bool withinZDistanceThreshold = distanceToNearestZ < distanceThreshold;
             return withinXDistanceThreshold && withinZDistanceThreshold ? nearestCharacterSlot : null;
         }

@@ -1,7 +1,7 @@
 using Lanravex.Extensions;
 using Game.Slots;
 using UnityEngine;
-using Characters_Character = Game.Characters.Character;
+using Game.Characters;
 
 namespace Game.Undos {
     /**
@@ -9,13 +9,13 @@ namespace Game.Undos {
      */
     public class MoveCommand {
         private readonly GameObject characters;
-        private readonly Characters_Character character;
+        private readonly Character character;
         private readonly Slot originSlot;
         public readonly Slot destinationSlot;
         private readonly Lanravex.Data.Spatial.Direction originDirection;
         private readonly bool goalReached;
 
-        public MoveCommand(GameObject characters, Characters_Character character, Slot originSlot,
+        public MoveCommand(GameObject characters, Character character, Slot originSlot,
             Slot destinationSlot,
             Lanravex.Data.Spatial.Direction originDirection, bool goalReached) {
             this.characters = characters;

@@ -43,8 +43,8 @@ namespace Game.UI.Main {
         public void RefreshForCurrentLevel() {
             var levelId = currentLevel.id;
             levelButtonInstantiator.SetCurrentLevel(levelId);
-            var levels = progress.GetLevelCountForPack(levelId.packNo);
-            levelSelector.RefreshForIndex(levelId.levelNo - 1, levels);
+            var levelCount = progress.GetLevelCountForPack(levelId.packNo);
+            levelSelector.RefreshForIndex(levelId.levelNo - 1, levelCount);
         }
 
         public void StartOrResumeLevel(LevelId levelId) {

@@ -32,8 +32,8 @@ namespace Lanravex.UI.Core {
             SetProgress(timer.GetProgress());
         }
 
-        public void Update(float time) {
-            timer.Update(time);
+        public void Update(float deltaTime) {
+            timer.Update(deltaTime);
             SetProgress(timer.GetProgress());
         }
 

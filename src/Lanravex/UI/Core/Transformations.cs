@@ -28,9 +28,9 @@ namespace Lanravex.UI.Core {
             }
         }
 
-        public void Update(float time) {
+        public void Update(float deltaTime) {
             foreach (Transformation transformation in transformations) {
-                transformation.Update(time);
+                transformation.Update(deltaTime);
             }
         }
 

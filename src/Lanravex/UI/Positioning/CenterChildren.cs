@@ -33,10 +33,10 @@ namespace Lanravex.UI.Positioning {
             }
 
             float width = right - left;
-            float centerX = width / 2f;
+            float halfWidth = width / 2f;
             // Moves the right edge to width/2, so the left edge lands at -width/2. Example: left
             // -10, right 30 gives width 40 and offset -10, so the bounds become -20 and 20.
-            float offset = centerX - right;
+            float offset = halfWidth - right;
             for (int i = 0; i < children.Length; i++) {
                 Transform transform = children[i].transform;
                 transform.localPosition = transform.localPosition.OffsetX(offset);
