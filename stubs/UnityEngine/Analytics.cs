@@ -5,18 +5,15 @@ using System.Linq;
 
 namespace UnityEngine.Analytics {
 
-    public enum AnalyticsResult { Ok }
-
     /// <summary>Prints "[analytics] &lt;event&gt; {k=v, ...}".</summary>
     public static class AnalyticsEvent {
-        public static AnalyticsResult Custom(string eventName, IDictionary<string, object> eventData = null) {
+        public static void Custom(string eventName, IDictionary<string, object> eventData = null) {
             var data = (eventData ?? new Dictionary<string, object>()).Select(p => p.Key + "=" + p.Value);
             Console.WriteLine($"[analytics] {eventName} {{{string.Join(", ", data)}}}");
-            return AnalyticsResult.Ok;
         }
-        public static AnalyticsResult LevelComplete(int levelIndex, IDictionary<string, object> eventData = null) =>
+        public static void LevelComplete(int levelIndex, IDictionary<string, object> eventData = null) =>
             Custom("level_complete", With(levelIndex, eventData));
-        public static AnalyticsResult LevelSkip(int levelIndex, IDictionary<string, object> eventData = null) =>
+        public static void LevelSkip(int levelIndex, IDictionary<string, object> eventData = null) =>
             Custom("level_skip", With(levelIndex, eventData));
 
         static IDictionary<string, object> With(int levelIndex, IDictionary<string, object> eventData) =>

@@ -139,7 +139,7 @@ namespace Game.Levels
         {
             // CallbackOnce guards against the ad flow invoking the restart more than once.
             menus.Get<Lanravex.Ads.Interstitials.AdMenu>().ConsiderTransition(CallbackOnce
-                .of(new Callback(ConfirmRestartInternal)));
+                .of(ConfirmRestartInternal));
         }
 
         private void ConfirmRestartInternal()

@@ -58,7 +58,7 @@ namespace Game.Tracking
                 {
                     parameters.Add("time", Times.SecondsSince(levelStartedTime));
                 }
-                AnalyticsResult result = AnalyticsEvent.LevelComplete(levelId.AnalyticsIndex(), parameters);
+                AnalyticsEvent.LevelComplete(levelId.AnalyticsIndex(), parameters);
             }
         }
 
@@ -68,7 +68,7 @@ namespace Game.Tracking
             {
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
                 parameters.Add("menu", menu);
-                AnalyticsResult result = AnalyticsEvent.LevelSkip(levelId.AnalyticsIndex(), parameters);
+                AnalyticsEvent.LevelSkip(levelId.AnalyticsIndex(), parameters);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Game.Tracking
             {
                 Dictionary<string, object> parameters = CreateLevelIndexParameter(levelId);
                 parameters.Add("moves_left", movesLeft);
-                AnalyticsResult result = AnalyticsEvent.Custom("level_broken", parameters);
+                AnalyticsEvent.Custom("level_broken", parameters);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Game.Tracking
             if (isEnabled)
             {
                 Dictionary<string, object> parameters = CreateLevelIndexParameter(levelId);
-                AnalyticsResult result = AnalyticsEvent.Custom(eventName, parameters);
+                AnalyticsEvent.Custom(eventName, parameters);
             }
         }
 

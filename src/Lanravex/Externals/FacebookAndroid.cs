@@ -43,8 +43,7 @@ namespace Lanravex.Externals
                 // Flag 0 requests no extra metadata; only the enabled field is read.
                 AndroidJavaObject appInfo = packageManager.Call<AndroidJavaObject>("getApplicationInfo", appId, 0);
 
-                bool installed = appInfo.Get<bool>("enabled");
-                return installed;
+                return appInfo.Get<bool>("enabled");
             }
             catch (Exception)
             {

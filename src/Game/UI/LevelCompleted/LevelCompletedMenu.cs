@@ -54,7 +54,7 @@ namespace Game.UI.LevelCompleted {
 
         public void NextLevelClicked() {
             // An ad may be shown first. Proceed runs once, after it.
-            menus.Get<AdMenu>().ConsiderTransition(CallbackOnce.of(new Callback(Proceed)));
+            menus.Get<AdMenu>().ConsiderTransition(CallbackOnce.of(Proceed));
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace Game.UI.Main {
         }
 
         public void RateClicked() {
-            external.Rate(new Callback(ReturnedAfterRatingGame));
+            external.Rate(ReturnedAfterRatingGame);
         }
 
         /// <summary>
@@ -91,15 +91,15 @@ namespace Game.UI.Main {
         }
 
         public void FacebookClicked() {
-            external.OpenSocialMedia(External.FACEBOOK, new Callback(ReturnedFromSocialMedia));
+            external.OpenSocialMedia(External.FACEBOOK, ReturnedFromSocialMedia);
         }
 
         public void TwitterClicked() {
-            external.OpenSocialMedia(External.TWITTER, new Callback(ReturnedFromSocialMedia));
+            external.OpenSocialMedia(External.TWITTER, ReturnedFromSocialMedia);
         }
 
         public void InstagramClicked() {
-            external.OpenSocialMedia(External.INSTAGRAM, new Callback(ReturnedFromSocialMedia));
+            external.OpenSocialMedia(External.INSTAGRAM, ReturnedFromSocialMedia);
         }
 
         /// <summary>

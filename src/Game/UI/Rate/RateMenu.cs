@@ -48,7 +48,7 @@ namespace Game.UI.Rate {
             analytics.RateYes(currentLevel.id);
             // The next level starts right away, without waiting for the rating callback. The
             // reward is granted whenever the player returns.
-            external.Rate(new Callback(ReturnedAfterRatingGame));
+            external.Rate(ReturnedAfterRatingGame);
             NextLevel();
         }
 

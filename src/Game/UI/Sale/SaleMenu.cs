@@ -40,7 +40,7 @@ namespace Game.UI.Sale {
         public void PurchaseClicked() {
             // Only success is handled. On failure or cancel the menu stays open, and the player
             // can retry or decline.
-            purchases.InitiatePurchase(purchase, ResultCallbacks.SuccessOnly(new Callback(PurchaseSuccessful)));
+            purchases.InitiatePurchase(purchase, ResultCallbacks.SuccessOnly(PurchaseSuccessful));
         }
 
         private void PurchaseSuccessful() {

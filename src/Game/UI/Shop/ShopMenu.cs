@@ -29,7 +29,7 @@ namespace Game.UI.Shop {
         }
 
         public void PurchaseCoinsClicked(Purchase purchase) {
-            purchases.InitiatePurchase(purchase, ResultCallbacks.SuccessOnly(new Callback(CoinsPurchasedSuccessfully)));
+            purchases.InitiatePurchase(purchase, ResultCallbacks.SuccessOnly(CoinsPurchasedSuccessfully));
         }
 
         private void CoinsPurchasedSuccessfully() {
@@ -39,7 +39,7 @@ namespace Game.UI.Shop {
 
         public void PurchaseNoAdsClicked() {
             purchases.InitiatePurchase(noAdsPurchase,
-                ResultCallbacks.SuccessOnly(new Callback(NoAdsPurchasedSuccessfully)));
+                ResultCallbacks.SuccessOnly(NoAdsPurchasedSuccessfully));
         }
 
         private void NoAdsPurchasedSuccessfully() {

@@ -30,9 +30,8 @@ namespace Lanravex.UI.Core {
         /// </summary>
         public float TotalDuration() {
             float duration = 0;
-            foreach (TransformationDefinition transformation in transformations) {
-                float newDuration = transformation.curve.TotalDuration();
-                duration = Mathf.Max(duration, newDuration);
+            foreach (TransformationDefinition definition in transformations) {
+                duration = Mathf.Max(duration, definition.curve.TotalDuration());
             }
             return duration;
         }

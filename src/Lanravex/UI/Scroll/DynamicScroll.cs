@@ -84,7 +84,7 @@ namespace Lanravex.UI.Scroll {
                     // inside of scroll rect
                     if (items[i] == null) {
                         items[i] = instantiator.Instantiate(i);
-                        items[i].GetComponent<RectTransform>().anchoredPosition = new Vector3(itemX, 0, 0);
+                        items[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(itemX, 0);
                     }
                     items[i].SetActive(true);
                 } else {

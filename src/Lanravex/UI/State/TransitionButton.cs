@@ -18,8 +18,7 @@ namespace Lanravex.UI.State {
 
         protected override void Awake() {
             base.Awake();
-            Transformations transformations = CreateTransformations();
-            transformations.SetProgress(isEnabled ? 1 : 0);
+            CreateTransformations().SetProgress(isEnabled ? 1 : 0);
             state = State.NONE;
         }
 
@@ -32,9 +31,8 @@ namespace Lanravex.UI.State {
         /// </summary>
         public void SetVisibleInstant(bool visible) {
             SetEnabled(visible);
-            Transformations transformations = CreateTransformations();
-            transformations.SetProgress(isEnabled ? 1 : 0);
-            this.transformations = null;
+            CreateTransformations().SetProgress(isEnabled ? 1 : 0);
+            transformations = null;
             state = State.NONE;
         }
 
