@@ -1,4 +1,5 @@
 using System;
+using Lanravex.Data.Spatial;
 using Lanravex.Extensions;
 using Game.Debugging;
 using Game.Levels;
@@ -150,7 +151,7 @@ namespace Game.Guidance
                    && movesPerformed >= Math.Max(tutorialPointerCount, lastHintPointerNumber);
         }
 
-        public bool ApprovesMove(Slot fromSlot, Lanravex.Data.Spatial.Direction direction)
+        public bool ApprovesMove(Slot fromSlot, Direction direction)
         {
             // With no tutorial or hint move pending, any move is allowed; otherwise only the shown
             // move.

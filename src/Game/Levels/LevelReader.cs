@@ -1,5 +1,5 @@
 using Lanravex.Levels.Core;
-using global::System.IO;
+using System.IO;
 using UnityEngine;
 
 namespace Game.Levels

@@ -1,3 +1,4 @@
+using Lanravex.Ads.Interstitials;
 using Lanravex.Data.Events;
 using Lanravex.Extensions;
 using Lanravex.Levels.Core;
@@ -124,8 +125,8 @@ namespace Game.Levels {
         }
 
         public void ConfirmRestart() {
-            menus.Get<Lanravex.Ads.Interstitials.AdMenu>()
-                .ConsiderTransition(Lanravex.Data.Events.CallbackOnce.of(ConfirmRestartInternal));
+            menus.Get<AdMenu>()
+                .ConsiderTransition(CallbackOnce.of(ConfirmRestartInternal));
         }
 
         private void ConfirmRestartInternal() {

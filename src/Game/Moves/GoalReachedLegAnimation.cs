@@ -33,7 +33,7 @@ namespace Game.Moves {
             if (!started) {
                 // Parented once so the character turns with the tile for the rest of the leg.
                 character.transform.parent = fromTile;
-                startRotation = fromTile.transform.rotation;
+                startRotation = fromTile.rotation;
                 started = true;
             }
 
@@ -45,8 +45,8 @@ namespace Game.Moves {
 
             // Rotation is rebuilt from the start each frame, so it stays absolute rather than
             // accumulating per-frame rotations.
-            fromTile.transform.rotation = startRotation;
-            fromTile.transform.Rotate(x, 0, z);
+            fromTile.rotation = startRotation;
+            fromTile.Rotate(x, 0, z);
 
             float characterCurvedProgress = characterScaleCurve.Evaluate(progress);
             character.transform.localScale = V3.Uniform(characterCurvedProgress);

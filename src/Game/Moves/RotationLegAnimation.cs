@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using Lanravex.Extensions;
 using Lanravex.Data.Spatial;
 using Game.Characters;

@@ -145,7 +145,7 @@ namespace Game.Slots
         /// <summary>
         /// Throws for non-neighbours, so callers must check IsNeighbor first when unsure.
         /// </summary>
-        public Lanravex.Data.Spatial.Direction GetDirectionToNeighbor(Slot other)
+        public Direction GetDirectionToNeighbor(Slot other)
         {
             if (!IsNeighbor(other))
             {
@@ -153,31 +153,31 @@ namespace Game.Slots
             }
             int dx = other.x - x;
             int dz = other.z - z;
-            return Lanravex.Data.Spatial.Direction.Of(dx, dz);
+            return Direction.Of(dx, dz);
         }
 
-        public Slot GetNeighborInDirection(Lanravex.Data.Spatial.Direction direction)
+        public Slot GetNeighborInDirection(Direction direction)
         {
             GameObject associatedSlot = neighbors.GetForDirectionOrNull(direction);
             return associatedSlot == null ? null : associatedSlot.GetComponent<Slot>();
         }
 
-        public void SetWall(Lanravex.Data.Spatial.Direction direction, GameObject wall)
+        public void SetWall(Direction direction, GameObject wall)
         {
             walls.SetForDirection(direction, wall);
         }
 
-        public bool HasWallInDirection(Lanravex.Data.Spatial.Direction direction)
+        public bool HasWallInDirection(Direction direction)
         {
             return GetWallInDirectionOrNull(direction) != null;
         }
 
-        public GameObject GetWallInDirectionOrNull(Lanravex.Data.Spatial.Direction direction)
+        public GameObject GetWallInDirectionOrNull(Direction direction)
         {
             return walls.GetForDirectionOrNull(direction);
         }
 
-        public Lanravex.Data.Spatial.Direction GetDirectionOfWallOrNull(GameObject wall)
+        public Direction GetDirectionOfWallOrNull(GameObject wall)
         {
             return walls.GetDirectionOfOrNull(wall);
         }
@@ -196,7 +196,7 @@ namespace Game.Slots
         /// Grid units map straight to world units with y fixed at 0, e.g. slot (2, 3) sits at (2,
         /// 0, 3).
         /// </summary>
-        public UnityEngine.Vector3 ToPosition()
+        public Vector3 ToPosition()
         {
             return new Vector3(x, 0, z);
         }

@@ -28,7 +28,7 @@ namespace Game.Solutions
             string[] moveParts = moveString.Split(',');
             int x = int.Parse(moveParts[0]);
             int z = int.Parse(moveParts[1]);
-            Lanravex.Data.Spatial.Direction direction = Lanravex.Data.Spatial.Direction.ForName(moveParts[2]);
+            Direction direction = Direction.ForName(moveParts[2]);
             return new SolutionMove(x, z, direction);
         }
 

@@ -1,3 +1,5 @@
+using Lanravex.Data.Spatial;
+
 namespace Game.Solutions
 {
     /// <summary>
@@ -8,9 +10,9 @@ namespace Game.Solutions
 
         public readonly int x;
         public readonly int z;
-        public readonly Lanravex.Data.Spatial.Direction direction;
+        public readonly Direction direction;
 
-        public SolutionMove(int x, int z, Lanravex.Data.Spatial.Direction direction)
+        public SolutionMove(int x, int z, Direction direction)
         {
             this.x = x;
             this.z = z;

@@ -1,3 +1,4 @@
+using Lanravex.Data.Spatial;
 using Lanravex.Extensions;
 using Game.Slots;
 using UnityEngine;
@@ -12,12 +13,12 @@ namespace Game.Undos {
         private readonly Character character;
         private readonly Slot originSlot;
         public readonly Slot destinationSlot;
-        private readonly Lanravex.Data.Spatial.Direction originDirection;
+        private readonly Direction originDirection;
         private readonly bool goalReached;
 
         public MoveCommand(GameObject characters, Character character, Slot originSlot,
             Slot destinationSlot,
-            Lanravex.Data.Spatial.Direction originDirection, bool goalReached) {
+            Direction originDirection, bool goalReached) {
             this.characters = characters;
             this.character = character;
             this.originSlot = originSlot;

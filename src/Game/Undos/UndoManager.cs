@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Game.Audio;
 using Game.Guidance;
 using Game.Levels;
+using Game.Slots;
 using Game.UI.Game;
 using UnityEngine;
 
@@ -36,7 +37,7 @@ namespace Game.Undos {
             if (moveCommandStack.Count > 0) {
                 fx.Play(fx.undo);
                 GetComponent<LevelMovement>().CancelAnyOngoingMovement();
-                GetComponent<global::Game.Slots.InputManager>().Undo();
+                GetComponent<InputManager>().Undo();
                 var moveCommand = moveCommandStack.Pop();
                 moveCommand.Undo();
                 Instantiate(particleEffect, moveCommand.destinationSlot.ToPosition(),

@@ -1,11 +1,12 @@
+using Lanravex.Animation;
 using Lanravex.Data.Core;
 using Lanravex.Extensions;
 using Lanravex.Levels.Core;
 using Lanravex.UI.Core;
 using Game.Levels;
+using Game.UI.HintTutorialCompleted;
 using UnityEngine;
 using UnityEngine.UI;
-using HintTutorialCompletedMenu = Game.UI.HintTutorialCompleted.HintTutorialCompletedMenu;
 
 namespace Game.UI.Game
 {
@@ -55,9 +56,9 @@ namespace Game.UI.Game
             }
             // The veil starts clear and its animation fades it in again.
             veil.GetComponent<Image>().color = Color.clear;
-            veil.GetComponent<Lanravex.Animation.LoopableAnimation>().Restart();
-            Lanravex.Animation.LoopableAnimation[] arrowLoopables = arrow.GetComponents<Lanravex.Animation.LoopableAnimation>();
-            foreach (Lanravex.Animation.LoopableAnimation loopable in arrowLoopables)
+            veil.GetComponent<LoopableAnimation>().Restart();
+            LoopableAnimation[] arrowLoopables = arrow.GetComponents<LoopableAnimation>();
+            foreach (LoopableAnimation loopable in arrowLoopables)
             {
                 loopable.Restart();
             }

@@ -16,7 +16,7 @@ namespace Game.UI.LanguageSelect {
         }
 
         private void RefreshLanguageButtons() {
-            var languageButtons = GetComponentsInChildren<Lanravex.Utilities.Core.LanguageButton>();
+            var languageButtons = GetComponentsInChildren<LanguageButton>();
             foreach (var languageButton in languageButtons) languageButton.Refresh();
         }
 
@@ -24,7 +24,7 @@ namespace Game.UI.LanguageSelect {
         /// Every button is refreshed after the change, not just the pressed one, so the previous
         /// selection is cleared.
         /// </summary>
-        public void LanguageSelected(Lanravex.Utilities.Core.LanguageButton button) {
+        public void LanguageSelected(LanguageButton button) {
             var language = Language.ForEnum(button.language);
             LanguageCache.ChangeSelectedLanguage(language);
             RefreshLanguageButtons();

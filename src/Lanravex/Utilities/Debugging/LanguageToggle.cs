@@ -1,7 +1,6 @@
 using System;
 using Lanravex.Debugging;
 using Lanravex.Utilities.Core;
-using Lanravex.Utilities.Debugging;
 using UnityEngine;
 
 namespace Lanravex.Utilities.Debugging {
