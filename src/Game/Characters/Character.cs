@@ -1,4 +1,5 @@
 using Lanravex.Data.Spatial;
+using Game.Constants;
 using Game.Levels;
 using UnityEngine;
 
@@ -23,7 +24,7 @@ namespace Game.Characters {
 
         public void TriggerBouncedOn() {
             // Requires an Animator on this object or a child, with a "bouncedOn" trigger.
-            GetComponentInChildren<Animator>().SetTrigger("bouncedOn");
+            GetComponentInChildren<Animator>().SetTrigger(Triggers.BOUNCED_ON);
         }
         
     }

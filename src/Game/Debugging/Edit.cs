@@ -1,4 +1,5 @@
 using Lanravex.Assets.Texts.Components;
+using Lanravex.Constants;
 using Game.Assets;
 using Game.Levels;
 using Game.UI.Game;
@@ -34,7 +35,7 @@ namespace Game.Debugging
         /// Each getter searches the scene for the object tagged "Edit", so exactly one must exist
         /// and each call pays for a search.
         /// </summary>
-        static Edit Get() => GameObject.FindGameObjectWithTag("Edit").GetComponent<Edit>();
+        static Edit Get() => GameObject.FindGameObjectWithTag(LanravexTags.EDIT).GetComponent<Edit>();
 
         /// <summary>
         /// Static access lets editing helpers reach scene objects without holding serialized

@@ -1,3 +1,4 @@
+using Lanravex.Constants;
 using UnityEngine;
 
 namespace Game.Experimental
@@ -13,7 +14,7 @@ namespace Game.Experimental
         {
             audioSource = GetComponent<AudioSource>();
             // A missing preference reads as 1, so sound is on by default.
-            audioSource.mute = PlayerPrefs.GetInt("lanravex_audio_fx_enabled", 1) == 0;
+            audioSource.mute = PlayerPrefs.GetInt(PrefConstants.KEY_AUDIO_FX_ENABLED, 1) == 0;
         }
     }
 }

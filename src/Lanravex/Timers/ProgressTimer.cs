@@ -1,3 +1,4 @@
+using Lanravex.Calculations;
 using Lanravex.Data.Curves;
 using UnityEngine;
 
@@ -41,7 +42,7 @@ namespace Lanravex.Timers {
         public float GetProgress() {
             float forwardTime = reversed ? Total() - time : time;
             float linear = duration > 0 ? Mathf.Clamp01((forwardTime - delay) / duration) : forwardTime >= delay ? 1 : 0;
-            return curve == Curve.SINE_OUT ? Mathf.Sin(linear * Mathf.PI / 2) : linear;
+            return curve == Curve.SINE_OUT ? Mathf.Sin(linear * Radians.DEG_90) : linear;
         }
 
         public bool IsDone() {
