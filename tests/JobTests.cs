@@ -10,12 +10,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test per job of JOBS.md, each started where the player (or the editor) starts it.
+/// One test per job the game offers, each started where the player (or the editor) starts it.
 /// </summary>
 public class JobTests
 {
     [Fact]
-    public void J01_StartBuildsLevelOneBehindTheWelcomeMenu()
+    public void StartBuildsLevelOneBehindTheWelcomeMenu()
     {
         var host = TestGame.Start(seconds: .1f);
         Assert.Equal(0, host.Slot(1, 3).transform.localScale.x); // the intro grows the far slots last
@@ -35,7 +35,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J02_SwipeMovesByKindAndOnlyRealMovesCost()
+    public void SwipeMovesByKindAndOnlyRealMovesCost()
     {
         var host = TestGame.AtLevel(3);
         host.Play("2,2,west"); // the grasshopper blocks the snail: it only turns
@@ -50,7 +50,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J03_LastGoalCompletesTheLevelAndNextGoesOn()
+    public void LastGoalCompletesTheLevelAndNextGoesOn()
     {
         var host = TestGame.Start();
         host.Taps("Play");
@@ -75,7 +75,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J04_UndoRestoresCharacterFacingGoalAndMoves()
+    public void UndoRestoresCharacterFacingGoalAndMoves()
     {
         var host = TestGame.AtLevel(3);
         host.Play("2,2,west 2,2,north"); // turns west, then walks onto the goal at 2,3
@@ -93,7 +93,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J05_RestartsStartAgainThenOfferTheSkip()
+    public void RestartsStartAgainThenOfferTheSkip()
     {
         var host = TestGame.AtLevel(3);
         host.Step(180);
@@ -120,7 +120,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_VideoHintShowsTheNextTwoMoves()
+    public void VideoHintShowsTheNextTwoMoves()
     {
         var host = TestGame.AtLevel(3);
         Assert.Empty(host.Pointers());
@@ -140,7 +140,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J07_ExtraMoveBoughtWhenOutOfMoves()
+    public void ExtraMoveBoughtWhenOutOfMoves()
     {
         var host = TestGame.AtLevel(3);
         host.scene.progress.AddCoins(10);
@@ -156,7 +156,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J08_LevelSelectorShowsStatesAndStartsOrResumes()
+    public void LevelSelectorShowsStatesAndStartsOrResumes()
     {
         var host = TestGame.Start();
         host.Taps("Play");
@@ -175,7 +175,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J09_RatingOpensTheStorePageAndPaysOnceOnReturn()
+    public void RatingOpensTheStorePageAndPaysOnceOnReturn()
     {
         var host = TestGame.Start();
         host.Taps("Play", "Menu", "Rate");
@@ -189,7 +189,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_SocialPagePaysOnceAndTheFacebookBadgeGoes()
+    public void SocialPagePaysOnceAndTheFacebookBadgeGoes()
     {
         var host = TestGame.Start();
         host.Taps("Play", "Menu", "Social");
@@ -212,7 +212,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_UnpaidStoreGrantsNothing()
+    public void UnpaidStoreGrantsNothing()
     {
         var host = TestGame.Start();
         host.Taps("Play", "Menu", "Shop", "Coins1", "NoAds");
@@ -225,7 +225,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_SettingsAreKeptAndTextsFollowTheLanguage()
+    public void SettingsAreKeptAndTextsFollowTheLanguage()
     {
         var host = TestGame.Start();
         host.Taps("Play", "Menu", "Settings", "Sound", "Music", "Language", "sv");
@@ -243,7 +243,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_ProgressIsKeptBetweenRuns()
+    public void ProgressIsKeptBetweenRuns()
     {
         var host = TestGame.Start();
         host.Taps("Play");
@@ -275,7 +275,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_AnalyticsReportCompletionsAndBrokenLevels()
+    public void AnalyticsReportCompletionsAndBrokenLevels()
     {
         var host = TestGame.AtLevel(3);
         host.Play("2,2,north");
@@ -291,7 +291,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_BackKeyGoesBackButNotDuringAMove()
+    public void BackKeyGoesBackButNotDuringAMove()
     {
         var host = TestGame.Start();
         host.Taps("Play", "Menu", "Settings");
@@ -308,7 +308,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_EditorOpensAStandardizedLevelFileAndClearsIt()
+    public void EditorOpensAStandardizedLevelFileAndClearsIt()
     {
         var host = TestGame.AtLevel(3);
         var path = Path.Combine(TestGame.Folder, "edited.json");
