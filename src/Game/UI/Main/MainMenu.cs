@@ -1,6 +1,5 @@
 using Lanravex.Assets.Core;
 using Lanravex.Audio;
-using Lanravex.Data.Events;
 using Lanravex.Externals;
 using Lanravex.Levels.Selector;
 using Lanravex.UI.Core;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Lanravex.Assets.Core;
-using Lanravex.Data.Events;
 using Lanravex.Externals;
 using Lanravex.Levels.Core;
 using Lanravex.UI.Core;

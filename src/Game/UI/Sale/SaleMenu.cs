@@ -1,6 +1,5 @@
 using System.Linq;
 using Lanravex.Assets.Texts.Components;
-using Lanravex.Data.Events;
 using Lanravex.IAP;
 using Lanravex.Levels.Core;
 using Lanravex.UI.Core;

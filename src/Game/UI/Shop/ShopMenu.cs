@@ -1,4 +1,3 @@
-using Lanravex.Data.Events;
 using Lanravex.IAP;
 using Lanravex.UI.Core;
 using Game.Audio;
